@@ -10,6 +10,7 @@ public class EndScreen : MonoBehaviour {
 	public float delay = 0.25f;
 
 	public bool Interactivity;
+	bool shown;
 
 	void Start(){
 		guiTexture.enabled = true;
@@ -20,9 +21,8 @@ public class EndScreen : MonoBehaviour {
 		if(delay > 0){
 			delay -= Time.deltaTime;
 		}
-		else{
-			// Runs every frame after the delay while Interactivity is on, so the music would
-			// restart each frame.
+		else if(!shown){
+			shown = true;
 			if(nextScreen != null){
 				nextScreen.enabled = true;
 			}

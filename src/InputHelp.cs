@@ -8,8 +8,7 @@ public class InputHelp : MonoBehaviour {
 	Rect normPosition;
 	void Update () {
 	
-		// Width and height reuse position.x and position.y, so the rect size equals its offset.
-		normPosition = new Rect(Screen.width*position.x, Screen.height*position.y, Screen.width*position.x, Screen.height*position.y);
+		normPosition = new Rect(Screen.width*position.x, Screen.height*position.y, Screen.width*position.width, Screen.height*position.height);
 
 	}
 
