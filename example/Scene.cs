@@ -106,9 +106,10 @@ public static class Scene {
 			if(words.Length < 3){
 				continue;
 			}
+			int frames = int.Parse(words[0]);
 			float h = float.Parse(words[1], CultureInfo.InvariantCulture);
 			float v = float.Parse(words[2], CultureInfo.InvariantCulture);
-			for(int i = 0; i < int.Parse(words[0]) && !Engine.quit; i++){
+			for(int i = 0; i < frames && !Engine.quit; i++){
 				Engine.Step(h, v, i == 0 && words.Length > 3 && words[3] == "space");
 				foreach(string e in Engine.log){
 					output.WriteLine(Engine.time.ToString("0.00", CultureInfo.InvariantCulture) + " " + e);
