@@ -96,9 +96,6 @@ public class Interactivity : MonoBehaviour {
 
 		timeLine = (float) sourceTime;
 
-		// A one-second loop mapped to slots 0 to maxInputs-1; with 16 inputs, 0.5 s gives slot 7.
-		timeIndex = (int) Mathf.Floor((maxInputs - 1) * timeLine);
-
 		// Restart the loop once a full second of DSP time has passed.
 		if(sourceTime > 1)
 		{
@@ -112,6 +109,9 @@ public class Interactivity : MonoBehaviour {
 		timeLine = 0;
 		playingIndex = -1;
 		}
+
+		// A one-second loop mapped to slots 0 to maxInputs-1; with 16 inputs, 0.5 s gives slot 8.
+		timeIndex = (int) Mathf.Floor(maxInputs * timeLine);
 
 		Vector3 whiteDotPosition = whiteDot.localPosition;
 		// MoveTowards moves from whiteDotFrom by at most timeLine units, so the dot tracks time

@@ -138,11 +138,13 @@ public class GameTests {
 		Assert.Equal(0.24, Scene.track.whiteDot.localPosition.x, 3);
 		Assert.True(Scene.track.inputs[4]);
 		Assert.Equal(Color.red, Scene.track.allowedInputsClasses[1].markGameObject.GetComponent<GUITexture>().color);
-		Assert.Contains("sound beat", Play("2 0 0"));
+		Assert.Contains("sound beat", Play("1 0 0"));
 		Assert.Equal("trackDown", Scene.track.guiTexture.texture.name);
 		Play("10 0 0");
 		Assert.Equal("track", Scene.track.guiTexture.texture.name);
 		Assert.Equal(1, Count(Play("60 0 0"), "sound beat"));
+		AudioSettings.dspTime += 1;
+		Assert.Contains("sound beat", Play("20 0 0"));
 	}
 
 	[Fact]
