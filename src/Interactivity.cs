@@ -69,7 +69,7 @@ public class Interactivity : MonoBehaviour {
 		for (int i = 0; i < allowedInputs.Length; i++)
 		{
 			if(allowedInputs[i]){
-				float value = (float) i / (float) allowedInputs.Length;
+				float value = (float) i / allowedInputs.Length;
 
 				GameObject markGo = Instantiate(markPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 
