@@ -53,8 +53,8 @@ public static class Scene {
 		track.whiteDotTo = 1;
 		track.markPrefab = Show("mark");
 		Engine.objects.Remove(track.markPrefab);
-		track.allowedInputs = new bool[16];
-		for(int i = 0; i < 16; i += 4){
+		track.allowedInputs = new bool[track.maxInputs];
+		for(int i = 0; i < track.allowedInputs.Length; i += 4){
 			track.allowedInputs[i] = true;
 		}
 	}
